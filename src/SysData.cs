@@ -83,11 +83,17 @@ namespace com.soltalin
             LocalPath = System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "Image\\";
 
             // The share directory is checked and created before net use has run, so this check
-            // sees the share only if it is already reachable.
-            if (!System.IO.Directory.Exists(RemoteSharePath))
+            // sees the share only if it is already reachable; a share that cannot be created yet
+            // is left to net use, so the failure is swallowed.
+            try
             {
-                System.IO.Directory.CreateDirectory(RemoteSharePath);
+                if (!System.IO.Directory.Exists(RemoteSharePath))
+                {
+                    System.IO.Directory.CreateDirectory(RemoteSharePath);
+                }
             }
+            catch
+            { }
 
 
             System.Diagnostics.Process p = new System.Diagnostics.Process();
@@ -116,6 +122,7 @@ namespace com.soltalin
             }
             catch
             { }
+            p.Dispose();
         }
 
         private static string QuoteArgument(string value)

@@ -17,6 +17,37 @@ namespace com.soltalin.Tests
             Assert.True(Directory.Exists(SysData.RemoteSharePath));
         }
 
+        public class NodeProbe : MarshalByRefObject
+        {
+            public string SoftNodeID()
+            {
+                return SysData.SoftNodeID;
+            }
+        }
+
+        [Fact]
+        public void FirstUseGoesOnWhenShareFolderCannotBeCreated()
+        {
+            // The static constructor runs once a domain, so a second domain reads this folder's
+            // App.config, whose share lies under a file: like a share not yet connected, it cannot
+            // be created.
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(dir + "App.config", "<configuration><SoftNode ID=\"2\" Name=\"Workstation2\" />"
+                + "<RemoteSharePath RemoteServer=\"" + dir + "App.config/Share\" LoginUser=\"imaging\" LoginPassword=\"imaging\" /></configuration>");
+            AppDomain node = AppDomain.CreateDomain("node", null, new AppDomainSetup { ApplicationBase = dir });
+            try
+            {
+                NodeProbe probe = (NodeProbe)node.CreateInstanceFromAndUnwrap(typeof(NodeProbe).Assembly.Location, typeof(NodeProbe).FullName);
+                Assert.Equal("2", probe.SoftNodeID());
+            }
+            finally
+            {
+                AppDomain.Unload(node);
+                Directory.Delete(dir, true);
+            }
+        }
+
         [Fact]
         public void PatientAgeCountsOnlyBirthdaysReached()
         {
