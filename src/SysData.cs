@@ -74,12 +74,12 @@ namespace com.soltalin
 
             //得到SoftNode节点
             XmlNode SubNode = Node.SelectSingleNode("SoftNode");
-            SoftNodeID = ((XmlElement)SubNode).GetAttribute("ID").ToString();
-            SoftNodeName = ((XmlElement)SubNode).GetAttribute("Name").ToString();
+            SoftNodeID = ((XmlElement)SubNode).GetAttribute("ID");
+            SoftNodeName = ((XmlElement)SubNode).GetAttribute("Name");
             SubNode = Node.SelectSingleNode("RemoteSharePath");
-            RemoteSharePath = ((XmlElement)SubNode).GetAttribute("RemoteServer").ToString();
-            String strUesrName = ((XmlElement)SubNode).GetAttribute("LoginUser").ToString();
-            String strPassword = ((XmlElement)SubNode).GetAttribute("LoginPassword").ToString();
+            RemoteSharePath = ((XmlElement)SubNode).GetAttribute("RemoteServer");
+            String strUesrName = ((XmlElement)SubNode).GetAttribute("LoginUser");
+            String strPassword = ((XmlElement)SubNode).GetAttribute("LoginPassword");
             LocalPath = System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "Image\\";
 
             // The share directory is checked and created before net use has run, so this check
