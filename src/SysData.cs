@@ -78,7 +78,7 @@ namespace com.soltalin
             SoftNodeName = ((XmlElement)SubNode).GetAttribute("Name");
             SubNode = Node.SelectSingleNode("RemoteSharePath");
             RemoteSharePath = ((XmlElement)SubNode).GetAttribute("RemoteServer");
-            String strUesrName = ((XmlElement)SubNode).GetAttribute("LoginUser");
+            String strUserName = ((XmlElement)SubNode).GetAttribute("LoginUser");
             String strPassword = ((XmlElement)SubNode).GetAttribute("LoginPassword");
             LocalPath = System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "Image\\";
 
@@ -104,7 +104,7 @@ namespace com.soltalin
                 // Each value is wrapped in double quotes with any embedded quote removed, so a
                 // space in the path, user or password cannot split it into extra net.exe
                 // arguments.
-                p.StartInfo.Arguments = "use " + QuoteArgument(SysData.RemoteSharePath) + " " + QuoteArgument(strPassword) + " /user:" + QuoteArgument(strUesrName);
+                p.StartInfo.Arguments = "use " + QuoteArgument(SysData.RemoteSharePath) + " " + QuoteArgument(strPassword) + " /user:" + QuoteArgument(strUserName);
 
                 p.StartInfo.UseShellExecute = false;
 
